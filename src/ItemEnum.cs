@@ -1,0 +1,8 @@
+public enum ItemEnum
+{
+	iBoulder,
+	iMysteryWater,
+	iFlurry,
+	iSpartanSouls,
+	iStandby
+}
