@@ -7,21 +7,15 @@ public class StandByPrefab : MonoBehaviour
 	public string pvpID;
 	public bool isS;
 
-	/// <summary>
-	/// Runs in Awake because ItemBtn sets isS and pvpID right after Instantiate, before Start.
-	/// Copying them in Start would give the cancel button stale values.
-	/// </summary>
-	private void Awake()
+	private void Start()
 	{
+		// Copied in Start, not Awake: Awake runs inside Instantiate, before ItemBtn sets isS and
+		// pvpID.
 		if (GlobalVar.NowMode == -1)
 		{
 			this.sdcancel.isS = this.isS;
 			this.sdcancel.pvpID = this.pvpID;
 		}
-	}
-
-	private void Start()
-	{
 		if (GlobalVar.NowMode != -1)
 		{
 			GlobalVar.StandbyFlag = true;
