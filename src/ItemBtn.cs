@@ -21,7 +21,7 @@ public class ItemBtn : MonoBehaviour
 	public UIFilledSprite ze;
 	public CharecterBaseScript heroBase;
 	public UISlicedSprite bg;
-	private GameObject iFlurryprefab;
+	private GameObject itemprefab;
 	private AudioClip drink;
 
 	/// <summary>
@@ -71,7 +71,7 @@ public class ItemBtn : MonoBehaviour
 		}
 		else if (this.thisitem == ItemEnum.iFlurry)
 		{
-			this.iFlurryprefab = (GameObject)Resources.Load("item/pentagramRitual");
+			this.itemprefab = (GameObject)Resources.Load("item/pentagramRitual");
 			if (GlobalVar.NowMode != -1)
 			{
 				this.cnt = GlobalVar.Itm_FlurryCount;
@@ -91,7 +91,7 @@ public class ItemBtn : MonoBehaviour
 		}
 		else if (this.thisitem == ItemEnum.iSpartanSouls)
 		{
-			this.iFlurryprefab = (GameObject)Resources.Load("item/SpartanSouls");
+			this.itemprefab = (GameObject)Resources.Load("item/SpartanSouls");
 			if (GlobalVar.NowMode != -1)
 			{
 				this.cnt = GlobalVar.Itm_SpartanSoulsCount;
@@ -111,7 +111,7 @@ public class ItemBtn : MonoBehaviour
 		}
 		else if (this.thisitem == ItemEnum.iStandby)
 		{
-			this.iFlurryprefab = (GameObject)Resources.Load("item/StandByPrefab");
+			this.itemprefab = (GameObject)Resources.Load("item/StandByPrefab");
 			if (GlobalVar.NowMode != -1)
 			{
 				this.cnt = GlobalVar.Itm_StandbyCount;
@@ -132,7 +132,7 @@ public class ItemBtn : MonoBehaviour
 			// depends on GlobalVar.StandbyFlag, which other scripts change.
 			base.StartCoroutine(this.checkcan());
 		}
-		this.rereshcnt();
+		this.refreshcnt();
 		if (this.cnt > 0)
 		{
 			this.isable = true;
@@ -224,7 +224,7 @@ public class ItemBtn : MonoBehaviour
 	/// <summary>
 	/// Pads the count to two digits, so 7 shows as "07" and 12 as "12".
 	/// </summary>
-	private void rereshcnt()
+	private void refreshcnt()
 	{
 		if (this.cnt < 10)
 		{
@@ -310,20 +310,20 @@ public class ItemBtn : MonoBehaviour
 					}
 					else if (GlobalVar.myZY == "S")
 					{
-						GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(bouprefab, new Vector3(-19f, 6.648936f, 0f), Quaternion.identity);
-						Boulder bou = (Boulder)gameObject.GetComponent("Boulder");
+						GameObject boulderObject = (GameObject)UnityEngine.Object.Instantiate(bouprefab, new Vector3(-19f, 6.648936f, 0f), Quaternion.identity);
+						Boulder bou = (Boulder)boulderObject.GetComponent("Boulder");
 						bou.isS = true;
 					}
 					else
 					{
-						GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(bouprefab, new Vector3(71f, 6.648936f, 0f), Quaternion.identity);
-						gameObject2.transform.localScale = new Vector3(-1f, 1f, 1f);
-						Boulder bou2 = (Boulder)gameObject2.GetComponent("Boulder");
+						GameObject boulderObject2 = (GameObject)UnityEngine.Object.Instantiate(bouprefab, new Vector3(71f, 6.648936f, 0f), Quaternion.identity);
+						boulderObject2.transform.localScale = new Vector3(-1f, 1f, 1f);
+						Boulder bou2 = (Boulder)boulderObject2.GetComponent("Boulder");
 						bou2.isS = false;
 					}
 					GlobalVar.Itm_BoulderCount--;
 				}
-				this.rereshcnt();
+				this.refreshcnt();
 			}
 			else if (this.thisitem == ItemEnum.iMysteryWater)
 			{
@@ -340,7 +340,7 @@ public class ItemBtn : MonoBehaviour
 					this.cnt--;
 					GlobalVar.Itm_MysteryWaterCount--;
 				}
-				this.rereshcnt();
+				this.refreshcnt();
 			}
 			else if (this.thisitem == ItemEnum.iFlurry)
 			{
@@ -348,24 +348,24 @@ public class ItemBtn : MonoBehaviour
 				{
 					if (GlobalVar.NowMode != -1)
 					{
-						UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
+						UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
 					}
 					else if (GlobalVar.myZY == "S")
 					{
-						GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
-						FurryScript fur = (FurryScript)gameObject3.GetComponent("FurryScript");
+						GameObject flurryObject = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
+						FurryScript fur = (FurryScript)flurryObject.GetComponent("FurryScript");
 						fur.isS = true;
 					}
 					else
 					{
-						GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
-						FurryScript fur2 = (FurryScript)gameObject4.GetComponent("FurryScript");
+						GameObject flurryObject2 = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
+						FurryScript fur2 = (FurryScript)flurryObject2.GetComponent("FurryScript");
 						fur2.isS = false;
 					}
 					this.cnt--;
 					GlobalVar.Itm_FlurryCount--;
 				}
-				this.rereshcnt();
+				this.refreshcnt();
 			}
 			else if (this.thisitem == ItemEnum.iSpartanSouls)
 			{
@@ -373,24 +373,24 @@ public class ItemBtn : MonoBehaviour
 				{
 					if (GlobalVar.NowMode != -1)
 					{
-						UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
+						UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
 					}
 					else if (GlobalVar.myZY == "S")
 					{
-						GameObject gameObject5 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
-						SpartanSoulsScript fur3 = (SpartanSoulsScript)gameObject5.GetComponent("SpartanSoulsScript");
-						fur3.isS = true;
+						GameObject spartanObject = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
+						SpartanSoulsScript spartan = (SpartanSoulsScript)spartanObject.GetComponent("SpartanSoulsScript");
+						spartan.isS = true;
 					}
 					else
 					{
-						GameObject gameObject6 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, this.heroBase.transform.position, Quaternion.identity);
-						SpartanSoulsScript fur4 = (SpartanSoulsScript)gameObject6.GetComponent("SpartanSoulsScript");
-						fur4.isS = false;
+						GameObject spartanObject2 = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, this.heroBase.transform.position, Quaternion.identity);
+						SpartanSoulsScript spartan2 = (SpartanSoulsScript)spartanObject2.GetComponent("SpartanSoulsScript");
+						spartan2.isS = false;
 					}
 					this.cnt--;
 					GlobalVar.Itm_SpartanSoulsCount--;
 				}
-				this.rereshcnt();
+				this.refreshcnt();
 			}
 			else if (this.thisitem == ItemEnum.iStandby)
 			{
@@ -410,7 +410,7 @@ public class ItemBtn : MonoBehaviour
 						{
 							itx = -5.641235f;
 						}
-						UnityEngine.Object.Instantiate(this.iFlurryprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
+						UnityEngine.Object.Instantiate(this.itemprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
 					}
 					else
 					{
@@ -423,8 +423,8 @@ public class ItemBtn : MonoBehaviour
 							{
 								itx = -5.641235f;
 							}
-							GameObject gameObject7 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
-							StandByPrefab sty = (StandByPrefab)gameObject7.GetComponent("StandByPrefab");
+							GameObject standbyObject = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
+							StandByPrefab sty = (StandByPrefab)standbyObject.GetComponent("StandByPrefab");
 							sty.isS = true;
 							sty.pvpID = PvP.PvPNoNow.ToString();
 							PvP.standbylist[PvP.PvPNoNow.ToString()] = sty;
@@ -435,8 +435,8 @@ public class ItemBtn : MonoBehaviour
 							{
 								itx = 56.30673f;
 							}
-							GameObject gameObject8 = (GameObject)UnityEngine.Object.Instantiate(this.iFlurryprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
-							StandByPrefab sty2 = (StandByPrefab)gameObject8.GetComponent("StandByPrefab");
+							GameObject standbyObject2 = (GameObject)UnityEngine.Object.Instantiate(this.itemprefab, new Vector3(itx, 8.282307f, 0f), Quaternion.identity);
+							StandByPrefab sty2 = (StandByPrefab)standbyObject2.GetComponent("StandByPrefab");
 							sty2.isS = false;
 							sty2.pvpID = PvP.PvPNoNow.ToString();
 							PvP.standbylist[PvP.PvPNoNow.ToString()] = sty2;
@@ -446,7 +446,7 @@ public class ItemBtn : MonoBehaviour
 					this.cnt--;
 					GlobalVar.Itm_StandbyCount--;
 				}
-				this.rereshcnt();
+				this.refreshcnt();
 			}
 			// The button counts as "hit" for 0.8 s, which holds off the barrier cancel tap that
 			// StandByCancelBtn ignores while ishitBtn is set.
