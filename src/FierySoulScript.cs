@@ -140,17 +140,14 @@ public class FierySoulScript : MonoBehaviour
 
 	private IEnumerator doAttack()
 	{
-		// This coroutine counts its own hits in i. The loop below declares its own local i, which
-		// hides this field.
+		// This coroutine counts its own hits in i.
 		if (this.i < 4)
 		{
 			this.i++;
 			RaycastHit[] hits = Physics.RaycastAll(base.transform.position, this.raytas, 7.5f, this.layerMask);
-			RaycastHit[] array = hits;
-			for (int i = 0; i < array.Length; i++)
+			foreach (RaycastHit hit in hits)
 			{
-				RaycastHit gg = array[i];
-				this.targt = (CharecterBaseScript)gg.collider.gameObject.GetComponent("CharecterBaseScript");
+				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
 				this.targt.beAttack(this.perattck);
 			}
 			if (hits.Length > GlobalVar.JT_FSCount)

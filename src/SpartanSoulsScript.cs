@@ -22,13 +22,11 @@ public class SpartanSoulsScript : MonoBehaviour
 		if (GlobalVar.NowMode != -1)
 		{
 			this.raytas = base.transform.right;
-			Vector3 tepto = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(tepto, this.raytas, 12f, this.layerMask);
-			RaycastHit[] array = hits;
-			for (int i = 0; i < array.Length; i++)
+			Vector3 origin = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			foreach (RaycastHit hit in hits)
 			{
-				RaycastHit gg = array[i];
-				this.targt = (CharecterBaseScript)gg.collider.gameObject.GetComponent("CharecterBaseScript");
+				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
 				this.targt.DoitmSpartanSouls();
 			}
 			// Records a new best hit count and then calls doJT after a random 0.1 to 0.5 s delay.
@@ -43,13 +41,11 @@ public class SpartanSoulsScript : MonoBehaviour
 		else if (this.isS)
 		{
 			this.raytas = base.transform.right;
-			Vector3 tepto = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(tepto, this.raytas, 12f, this.layerMask);
-			RaycastHit[] array = hits;
-			for (int i = 0; i < array.Length; i++)
+			Vector3 origin = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			foreach (RaycastHit hit in hits)
 			{
-				RaycastHit gg = array[i];
-				this.targt = (CharecterBaseScript)gg.collider.gameObject.GetComponent("CharecterBaseScript");
+				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
 				this.targt.DoitmSpartanSouls();
 			}
 			if (GlobalVar.myZY == "S" && hits.Length > GlobalVar.JT_SBDCount)
@@ -63,13 +59,11 @@ public class SpartanSoulsScript : MonoBehaviour
 		{
 			this.layerMask = 256;
 			this.raytas = base.transform.right * -1f;
-			Vector3 tepto = new Vector3(base.transform.position.x + 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(tepto, this.raytas, 12f, this.layerMask);
-			RaycastHit[] array = hits;
-			for (int i = 0; i < array.Length; i++)
+			Vector3 origin = new Vector3(base.transform.position.x + 6f, base.transform.position.y, base.transform.position.z);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			foreach (RaycastHit hit in hits)
 			{
-				RaycastHit gg = array[i];
-				this.targt = (CharecterBaseScript)gg.collider.gameObject.GetComponent("CharecterBaseScript");
+				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
 				this.targt.DoitmSpartanSouls();
 			}
 			if (GlobalVar.myZY == "E" && hits.Length > GlobalVar.JT_SBDCount)
