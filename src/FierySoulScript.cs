@@ -189,6 +189,5 @@ public class FierySoulScript : MonoBehaviour
 			"vodone1"
 		}));
 		iTween.AudioTo(base.gameObject, 0f, 0f, 2f);
-		yield break;
 	}
 }

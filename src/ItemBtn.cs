@@ -244,7 +244,6 @@ public class ItemBtn : MonoBehaviour
 		this.checkcanget();
 		yield return new WaitForSeconds(1f);
 		base.StartCoroutine(this.checkcan());
-		yield break;
 	}
 
 	/// <summary>
@@ -454,6 +453,5 @@ public class ItemBtn : MonoBehaviour
 			GlobalVar.ishitBtn = false;
 			this.checkcanget();
 		}
-		yield break;
 	}
 }

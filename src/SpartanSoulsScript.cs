@@ -75,6 +75,5 @@ public class SpartanSoulsScript : MonoBehaviour
 		}
 		yield return new WaitForSeconds(2f);
 		UnityEngine.Object.Destroy(base.gameObject);
-		yield break;
 	}
 }

@@ -46,7 +46,6 @@ public class StandByCancelBtn : MonoBehaviour
 			yield return new WaitForSeconds(0.05f);
 			base.StartCoroutine(this.vodone1());
 		}
-		yield break;
 	}
 
 	private void Update()
@@ -126,6 +125,5 @@ public class StandByCancelBtn : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		GlobalVar.ishitBtn = false;
 		UnityEngine.Object.Destroy(base.transform.parent.gameObject);
-		yield break;
 	}
 }

@@ -36,6 +36,5 @@ public class standbyScript : MonoBehaviour
 		this.bg.color = new Color(1f, 0f, 0f, 0.8f);
 		yield return new WaitForSeconds(0.05f);
 		base.StartCoroutine(this.vodone1());
-		yield break;
 	}
 }
