@@ -25,11 +25,11 @@ public class StandByCancelBtn : MonoBehaviour
 	{
 		this.cam = (Camera)GameObject.Find("Main Camera").GetComponent("Camera");
 		this.raytas = base.transform.forward;
-		base.StartCoroutine(this.vodone1());
+		base.StartCoroutine(this.pulse());
 		this.isstop = false;
 	}
 
-	private IEnumerator vodone1()
+	private IEnumerator pulse()
 	{
 		// Once isstop is set, the next cycle ends the pulse loop instead of rescheduling.
 		if (!this.isstop)
@@ -44,7 +44,7 @@ public class StandByCancelBtn : MonoBehaviour
 			yield return new WaitForSeconds(0.05f);
 			base.transform.localScale = new Vector3(1.02f, 1.02f, 1f);
 			yield return new WaitForSeconds(0.05f);
-			base.StartCoroutine(this.vodone1());
+			base.StartCoroutine(this.pulse());
 		}
 	}
 

@@ -10,14 +10,14 @@ public class standbyScript : MonoBehaviour
 	{
 		this.thcl = new Color(1f, 0f, 0f, 1f);
 		this.bg.color = this.thcl;
-		base.StartCoroutine(this.vodone1());
+		base.StartCoroutine(this.pulse());
 	}
 
 	/// <summary>
 	/// Red alpha pulse that goes 1 → 0.2 → 0.8 and then restarts. Each cycle takes 0.45 s and the
 	/// loop runs until the object is destroyed.
 	/// </summary>
-	private IEnumerator vodone1()
+	private IEnumerator pulse()
 	{
 		this.bg.color = new Color(1f, 0f, 0f, 1f);
 		yield return new WaitForSeconds(0.05f);
@@ -35,6 +35,6 @@ public class standbyScript : MonoBehaviour
 		yield return new WaitForSeconds(0.05f);
 		this.bg.color = new Color(1f, 0f, 0f, 0.8f);
 		yield return new WaitForSeconds(0.05f);
-		base.StartCoroutine(this.vodone1());
+		base.StartCoroutine(this.pulse());
 	}
 }
