@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class FierySoulScript : MonoBehaviour
 {
-	private Vector3 raytas;
+	private Vector3 raydir;
 	public tk2dAnimatedSprite f1;
 	public tk2dAnimatedSprite f2;
 	public tk2dAnimatedSprite f3;
@@ -27,7 +27,7 @@ public class FierySoulScript : MonoBehaviour
 		if (GlobalVar.NowMode != -1)
 		{
 			this.i = 0;
-			this.raytas = base.transform.right;
+			this.raydir = base.transform.right;
 			this.f1.color = new Color(255f, 255f, 255f, 0f);
 			this.f2.color = new Color(255f, 255f, 255f, 0f);
 			this.f3.color = new Color(255f, 255f, 255f, 0f);
@@ -52,7 +52,7 @@ public class FierySoulScript : MonoBehaviour
 		else if (this.isS)
 		{
 			this.i = 0;
-			this.raytas = base.transform.right;
+			this.raydir = base.transform.right;
 			this.f1.color = new Color(255f, 255f, 255f, 0f);
 			this.f2.color = new Color(255f, 255f, 255f, 0f);
 			this.f3.color = new Color(255f, 255f, 255f, 0f);
@@ -88,7 +88,7 @@ public class FierySoulScript : MonoBehaviour
 		{
 			this.layerMask = 512;
 			this.i = 0;
-			this.raytas = base.transform.right;
+			this.raydir = base.transform.right;
 			// This tint is overwritten by HPBar0Tween on the first tween update, which always uses
 			// 255, 255, 255.
 			this.f1.color = new Color(255f, 155f, 255f, 0f);
@@ -144,7 +144,7 @@ public class FierySoulScript : MonoBehaviour
 		if (this.i < 4)
 		{
 			this.i++;
-			RaycastHit[] hits = Physics.RaycastAll(base.transform.position, this.raytas, 7.5f, this.layerMask);
+			RaycastHit[] hits = Physics.RaycastAll(base.transform.position, this.raydir, 7.5f, this.layerMask);
 			foreach (RaycastHit hit in hits)
 			{
 				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");

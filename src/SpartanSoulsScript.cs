@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class SpartanSoulsScript : MonoBehaviour
 {
-	private Vector3 raytas;
+	private Vector3 raydir;
 	private CharecterBaseScript targt;
 	public bool isS;
 	/// <summary>
@@ -21,9 +21,9 @@ public class SpartanSoulsScript : MonoBehaviour
 	{
 		if (GlobalVar.NowMode != -1)
 		{
-			this.raytas = base.transform.right;
+			this.raydir = base.transform.right;
 			Vector3 origin = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raydir, 12f, this.layerMask);
 			foreach (RaycastHit hit in hits)
 			{
 				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
@@ -40,9 +40,9 @@ public class SpartanSoulsScript : MonoBehaviour
 		}
 		else if (this.isS)
 		{
-			this.raytas = base.transform.right;
+			this.raydir = base.transform.right;
 			Vector3 origin = new Vector3(base.transform.position.x - 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raydir, 12f, this.layerMask);
 			foreach (RaycastHit hit in hits)
 			{
 				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");
@@ -58,9 +58,9 @@ public class SpartanSoulsScript : MonoBehaviour
 		else
 		{
 			this.layerMask = 256;
-			this.raytas = base.transform.right * -1f;
+			this.raydir = base.transform.right * -1f;
 			Vector3 origin = new Vector3(base.transform.position.x + 6f, base.transform.position.y, base.transform.position.z);
-			RaycastHit[] hits = Physics.RaycastAll(origin, this.raytas, 12f, this.layerMask);
+			RaycastHit[] hits = Physics.RaycastAll(origin, this.raydir, 12f, this.layerMask);
 			foreach (RaycastHit hit in hits)
 			{
 				this.targt = (CharecterBaseScript)hit.collider.gameObject.GetComponent("CharecterBaseScript");

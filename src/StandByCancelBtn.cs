@@ -14,7 +14,7 @@ public class StandByCancelBtn : MonoBehaviour
 	private bool isstop;
 	public string pvpID;
 	public bool isS;
-	private Vector3 raytas;
+	private Vector3 raydir;
 	private RaycastHit hitt;
 	/// <summary>
 	/// Mask 2048 is layer 11. A hit also requires the collider to be named "cancelBtn".
@@ -24,7 +24,7 @@ public class StandByCancelBtn : MonoBehaviour
 	private void Start()
 	{
 		this.cam = (Camera)GameObject.Find("Main Camera").GetComponent("Camera");
-		this.raytas = base.transform.forward;
+		this.raydir = base.transform.forward;
 		base.StartCoroutine(this.pulse());
 		this.isstop = false;
 	}
@@ -57,7 +57,7 @@ public class StandByCancelBtn : MonoBehaviour
 			if (Input.GetMouseButtonDown(0))
 			{
 				Vector3 pos = this.cam.ScreenToWorldPoint(Input.mousePosition);
-				if (Physics.Raycast(pos, this.raytas, out this.hitt, 50f, this.layerMask) && this.hitt.collider.name == "cancelBtn")
+				if (Physics.Raycast(pos, this.raydir, out this.hitt, 50f, this.layerMask) && this.hitt.collider.name == "cancelBtn")
 				{
 					GlobalVar.ishitBtn = true;
 					base.StartCoroutine(this.oncl());
@@ -66,7 +66,7 @@ public class StandByCancelBtn : MonoBehaviour
 			else if (Input.GetMouseButtonUp(0))
 			{
 				Vector3 pos = this.cam.ScreenToWorldPoint(Input.mousePosition);
-				if (Physics.Raycast(pos, this.raytas, out this.hitt, 50f, this.layerMask) && this.hitt.collider.name == "cancelBtn")
+				if (Physics.Raycast(pos, this.raydir, out this.hitt, 50f, this.layerMask) && this.hitt.collider.name == "cancelBtn")
 				{
 					GlobalVar.ishitBtn = false;
 				}
